@@ -462,6 +462,63 @@ internal static partial class TextTable
             this.stream = stream;
             buffer = new byte[4];
         }
+
+        /// <summary>
+        /// Reads a 16-bit value, low byte first.
+        /// </summary>
+        internal short eb()
+        {
+            stream.Read(buffer, 0, 2);
+            return (short)(buffer[0] | buffer[1] << 8);
+        }
+
+        /// <summary>
+        /// Reads a 32-bit value, low byte first.
+        /// </summary>
+        internal int ec()
+        {
+            stream.Read(buffer, 0, 4);
+            return buffer[0] | buffer[1] << 8 | buffer[2] << 16 | buffer[3] << 24;
+        }
+
+        internal byte[] ef(int count)
+        {
+            byte[] bytes = new byte[count];
+            stream.Read(bytes, 0, count);
+            return bytes;
+        }
+
+        internal void ee()
+        {
+            stream.Close();
+        }
+
+        internal Stream bh()
+        {
+            return stream;
+        }
+    }
+}
+
+internal enum k
+{
+}
+
+internal static class w
+{
+    internal static int bv(int left, int right)
+    {
+        return left ^ right;
+    }
+
+    internal static int bw(int left, int right)
+    {
+        return left + right;
+    }
+
+    internal static int bx(int left, int right)
+    {
+        return left - right;
     }
 }
 
@@ -627,6 +684,17 @@ internal static partial class ChecksumProvider
         {
             bt(0L);
         }
+
+        internal long bt()
+        {
+            return (long)high << 32 | (uint)low;
+        }
+
+        internal void bt(long value)
+        {
+            low = (int)value;
+            high = (int)(value >> 32);
+        }
     }
 
     private sealed class TokenHashSeed
@@ -640,6 +708,10 @@ internal static partial class ChecksumProvider
 
     private sealed partial class SeedMarker
     {
+        internal static int bz()
+        {
+            return GetMetadataToken(typeof(SeedMarker));
+        }
     }
 
     private sealed class SpareMarker
@@ -656,5 +728,9 @@ internal static partial class ChecksumProvider
 
     private sealed partial class MetadataMarker
     {
+        internal static int cd()
+        {
+            return GetMetadataToken(typeof(MetadataMarker));
+        }
     }
 }

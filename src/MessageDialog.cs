@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 
 internal sealed partial class MessageDialog : Form
@@ -51,5 +52,37 @@ internal sealed partial class MessageDialog : Form
         // Kept on top and centred on screen so the message is not hidden behind the calling tool.
         TopMost = true;
         this.ResumeLayout(false);
+    }
+
+    /// <summary>
+    /// The image of that name among the library's embedded resources, such as "Blank.png".
+    /// </summary>
+    private static object ak(string name)
+    {
+        return Image.FromStream(Assembly.GetExecutingAssembly().GetManifestResourceStream("CAP_Tools.Resources." + name));
+    }
+
+    private void ak()
+    {
+        AddButton("OK", DialogResult.OK, 156);
+    }
+
+    private void al()
+    {
+        AddButton("Yes", DialogResult.Yes, 116);
+        AddButton("No", DialogResult.No, 196);
+    }
+
+    /// <summary>
+    /// A button along the bottom edge that closes the dialog with its result.
+    /// </summary>
+    private void AddButton(string text, DialogResult result, int left)
+    {
+        Button button = new Button();
+        button.Text = text;
+        button.DialogResult = result;
+        button.Location = new Point(left, 160);
+        button.Size = new Size(75, 23);
+        this.Controls.Add(button);
     }
 }

@@ -387,6 +387,24 @@ namespace Capful.Code
             public static Func<FileInfo, long> sizeSelectorAlt;
             public static Func<string, KeyValuePair<string, string>, string> pairConcatenator;
             public static readonly DelegateCache Instance = new DelegateCache();
+
+            internal long cj(FileInfo file)
+            {
+                return file.Length;
+            }
+
+            internal long ck(FileInfo file)
+            {
+                return file.Length;
+            }
+
+            /// <summary>
+            /// Replaces every occurrence of the pair's key in the text with its value.
+            /// </summary>
+            internal string cj(string text, KeyValuePair<string, string> pair)
+            {
+                return text.Replace(pair.Key, pair.Value);
+            }
         }
     }
 
