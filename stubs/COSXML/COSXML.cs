@@ -280,14 +280,6 @@ namespace COSXML.Transfer
         }
 
         public CopySourceStruct CopySource { get; private set; }
-
-        public class CopyTaskResult : TransferResult
-        {
-            public CopyTaskResult(string info, string eTag)
-                : base(info, eTag)
-            {
-            }
-        }
     }
 
     public class TransferManager
@@ -322,13 +314,13 @@ namespace COSXML.Transfer
             });
         }
 
-        public Task<COSXMLCopyTask.CopyTaskResult> CopyAsync(COSXMLCopyTask task)
+        public Task<TransferResult> CopyAsync(COSXMLCopyTask task)
         {
             return Task.Run(() =>
             {
                 string source = ExistingObject(task.CopySource.Bucket, task.CopySource.Key);
                 string eTag = ObjectStore.Copy(source, ObjectStore.PathOf(task.Bucket, task.Key));
-                return new COSXMLCopyTask.CopyTaskResult("copied to " + task.Bucket + "/" + task.Key, eTag);
+                return new TransferResult("copied to " + task.Bucket + "/" + task.Key, eTag);
             });
         }
 
