@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Threading.Tasks;
 using Capful.Code;
+using COSXML.CosException;
 using Xunit;
 
 public class TencentYunTests
@@ -30,10 +31,12 @@ public class TencentYunTests
             Assert.Equal("对象不存在", cos.DoesObjectExist("dir/a.txt"));
             Assert.Equal("对象存在", cos.DoesObjectExist("dir/b.txt"));
 
-            await cos.Download("dir/a.txt", Path.Combine(root, "down"), "gone.txt");
+            await Assert.ThrowsAsync<CosServerException>(() => cos.Download("dir/a.txt", Path.Combine(root, "down"), "gone.txt"));
             Assert.Contains("CosServerException: ", output.ToString());
             Assert.False(File.Exists(Path.Combine(root, "down", "gone.txt")));
-            await cos.UploadFile("dir/c.txt", Path.Combine(root, "absent.txt"));
+            await Assert.ThrowsAsync<CosServerException>(() => cos.MoveObject("dir/a.txt", "dir/d.txt"));
+            Assert.Equal("对象不存在", cos.DoesObjectExist("dir/d.txt"));
+            await Assert.ThrowsAsync<CosClientException>(() => cos.UploadFile("dir/c.txt", Path.Combine(root, "absent.txt")));
             Assert.Contains("CosException: COSXML.CosException.CosClientException", output.ToString());
             Assert.Equal("对象不存在", cos.DoesObjectExist("dir/c.txt"));
         }

@@ -131,7 +131,7 @@ namespace Capful.Code
         {
             try
             {
-                RegistryKey ServiceKey = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Services\" + serviceName);
+                using RegistryKey ServiceKey = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Services\" + serviceName);
                 int startType = (int)ServiceKey.GetValue(@"Start");
                 //如果存在 DelayedAutoStart 这个值，并且 startType == 2 (自动启动) 则为延迟启动
                 if (startType == 2)
@@ -177,7 +177,7 @@ namespace Capful.Code
         {
             try
             {
-                RegistryKey ServiceKey = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Services\" + serviceName, writable: true);
+                using RegistryKey ServiceKey = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Services\" + serviceName, writable: true);
 
                 if (ServiceKey.ToString() != string.Empty)
                 {

@@ -60,8 +60,12 @@ namespace Capful.Code
                 var AllProcesses = System.Diagnostics.Process.GetProcessesByName(processName);
                 foreach (var p in AllProcesses)
                 {
-                    if (p.MainModule.FileName.ToLower() == Path.ToLower())
-                        return true;
+                    try
+                    {
+                        if (p.MainModule.FileName.ToLower() == Path.ToLower())
+                            return true;
+                    }
+                    catch { }
                 }
                 return false;
             }

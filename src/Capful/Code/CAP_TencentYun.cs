@@ -70,6 +70,7 @@ namespace Capful.Code
             catch (Exception ex)
             {
                 Console.WriteLine("CosException: " + ex);
+                throw;
             }
 
         }
@@ -97,10 +98,12 @@ namespace Capful.Code
             catch (CosClientException e)
             {
                 Console.WriteLine("CosClientException: " + e);
+                throw;
             }
             catch (CosServerException e)
             {
                 Console.WriteLine("CosServerException: " + e.GetInfo());
+                throw;
             }
         }
         /// <summary>
@@ -154,6 +157,7 @@ namespace Capful.Code
             catch (Exception exception)
             {
                 Console.WriteLine("CosException: " + exception);
+                throw;
             };
         }
     }

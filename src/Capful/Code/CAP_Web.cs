@@ -127,6 +127,7 @@ namespace Capful.Code
                 {
                     var sr = new System.IO.StreamReader(e.Response.GetResponseStream());
                     result = sr.ReadToEnd();
+                    sr.Close();
                 }
             }
             return result;

@@ -423,7 +423,7 @@ namespace Capful.Code
                 // The key is opened writable, so reading needs write access. A missing key or
                 // value gives an empty string.
                 RegistryKey registrys = Registry.LocalMachine.OpenSubKey(subkey, true);
-                string value = registrys.GetValue(name).ToString();
+                string value = registrys.GetValue(name, String.Empty).ToString();
                 registrys.Close();
                 return value;
             }
@@ -466,8 +466,10 @@ namespace Capful.Code
                 RegistryKey registrys = Registry.LocalMachine.OpenSubKey(subkey, true);
                 // CreateSubKey leaves an existing child unchanged; the value is then written under
                 // it.
-                registrys.CreateSubKey(createsubkey);
-                registrys.OpenSubKey(createsubkey, true).SetValue(name, value);
+                registrys.CreateSubKey(createsubkey).Close();
+                RegistryKey child = registrys.OpenSubKey(createsubkey, true);
+                child.SetValue(name, value);
+                child.Close();
                 registrys.Close();
             }
             catch (Exception e)
@@ -529,11 +531,13 @@ namespace Capful.Code
             .OpenSubKey(Registry, true);
             // RegistrySubKey is appended to Registry as is, so Registry needs a trailing backslash
             // for this check to find the child.
-            if (RegistryKey.OpenBaseKey(Microsoft.Win32.RegistryHive.LocalMachine, RegistryView.Registry64).OpenSubKey(Registry + RegistrySubKey, true) != null)
+            var key = RegistryKey.OpenBaseKey(Microsoft.Win32.RegistryHive.LocalMachine, RegistryView.Registry64).OpenSubKey(Registry + RegistrySubKey, true);
+            if (key != null)
             {
+                key.Close();
                 reg.DeleteSubKey(RegistrySubKey, true);
-                reg.Close();
             }
+            reg?.Close();
         }
     }
 }
