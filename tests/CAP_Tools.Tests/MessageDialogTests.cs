@@ -2,8 +2,8 @@ using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
-// Tests set process-wide state (environment variables, Console.Out, the default proxy); run in
-// parallel, a variable set while Windows Forms reads DISPLAY can hide the display from it.
+// Tests set process-wide state (environment variables, Console.Out, the default proxy), so they run
+// one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public class MessageDialogTests
