@@ -466,8 +466,7 @@ namespace Capful.Code
                 RegistryKey registrys = Registry.LocalMachine.OpenSubKey(subkey, true);
                 // CreateSubKey leaves an existing child unchanged; the value is then written under
                 // it.
-                registrys.CreateSubKey(createsubkey).Close();
-                RegistryKey child = registrys.OpenSubKey(createsubkey, true);
+                RegistryKey child = registrys.CreateSubKey(createsubkey);
                 child.SetValue(name, value);
                 child.Close();
                 registrys.Close();
