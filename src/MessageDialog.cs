@@ -24,7 +24,7 @@ internal sealed partial class MessageDialog : Form
         PictureBox iconBox = new PictureBox();
         // Layout stays suspended until every control is placed, so the form lays out once.
         this.SuspendLayout();
-        iconBox.Image = (Image)ak(icon);
+        iconBox.Image = LoadImage(icon);
         iconBox.Location = new Point(8, 8);
         iconBox.Size = new Size(48, 48);
         iconBox.TabStop = false;
@@ -34,10 +34,10 @@ internal sealed partial class MessageDialog : Form
         switch (buttons)
         {
             case MessageBoxButtons.OK:
-                this.ak();
+                AddOkButton();
                 break;
             case MessageBoxButtons.YesNo:
-                al();
+                AddYesNoButtons();
                 break;
         }
 
@@ -57,17 +57,17 @@ internal sealed partial class MessageDialog : Form
     /// <summary>
     /// The image of that name among the library's embedded resources, such as "Blank.png".
     /// </summary>
-    private static object ak(string name)
+    private static Image LoadImage(string name)
     {
         return Image.FromStream(Assembly.GetExecutingAssembly().GetManifestResourceStream("CAP_Tools.Resources." + name));
     }
 
-    private void ak()
+    private void AddOkButton()
     {
         AddButton("OK", DialogResult.OK, 156);
     }
 
-    private void al()
+    private void AddYesNoButtons()
     {
         AddButton("Yes", DialogResult.Yes, 116);
         AddButton("No", DialogResult.No, 196);
