@@ -116,7 +116,7 @@ namespace Capful.Code
             try
             {
                 DirectoryInfo directory = new DirectoryInfo(dirInfo);
-                return directory.EnumerateFiles(TextTable.DecodeString(1095352357), SearchOption.AllDirectories).Sum(DelegateCache.sizeSelector ?? (DelegateCache.sizeSelector = new Func<FileInfo, long>(DelegateCache.Instance.cj)));
+                return directory.EnumerateFiles(TextTable.DecodeString(1095352357), SearchOption.AllDirectories).Sum(file => file.Length);
             }
             catch
             {
@@ -133,7 +133,7 @@ namespace Capful.Code
             try
             {
                 DirectoryInfo directory = new DirectoryInfo(dirInfo);
-                return ConvertBytes(directory.EnumerateFiles(TextTable.DecodeString(1095352357), SearchOption.AllDirectories).Sum(DelegateCache.sizeSelectorAlt ?? (DelegateCache.sizeSelectorAlt = new Func<FileInfo, long>(DelegateCache.Instance.ck))), precision);
+                return ConvertBytes(directory.EnumerateFiles(TextTable.DecodeString(1095352357), SearchOption.AllDirectories).Sum(file => file.Length), precision);
             }
             catch
             {
@@ -296,8 +296,8 @@ namespace Capful.Code
         }
 
         /// <summary>
-        /// Folds each pair into the text in dictionary order through a cached delegate. Any
-        /// exception returns the input unchanged.
+        /// Replaces each key in the text with its value, in dictionary order. Any exception returns
+        /// the input unchanged.
         /// </summary>
         public static string Query_Dictionary(string text, Dictionary<string, string> dictionary)
         {
@@ -308,7 +308,7 @@ namespace Capful.Code
                     return string.Empty;
                 }
 
-                return dictionary.Aggregate(text, DelegateCache.pairConcatenator ?? (DelegateCache.pairConcatenator = new Func<string, KeyValuePair<string, string>, string>(DelegateCache.Instance.cj)));
+                return dictionary.Aggregate(text, (current, pair) => current.Replace(pair.Key, pair.Value));
             }
             catch
             {
@@ -375,36 +375,6 @@ namespace Capful.Code
             }
 
             return result;
-        }
-
-        [Serializable]
-        private sealed partial class DelegateCache
-        {
-            /// <summary>
-            /// Delegates are created on first use and reused on later calls.
-            /// </summary>
-            public static Func<FileInfo, long> sizeSelector;
-            public static Func<FileInfo, long> sizeSelectorAlt;
-            public static Func<string, KeyValuePair<string, string>, string> pairConcatenator;
-            public static readonly DelegateCache Instance = new DelegateCache();
-
-            internal long cj(FileInfo file)
-            {
-                return file.Length;
-            }
-
-            internal long ck(FileInfo file)
-            {
-                return file.Length;
-            }
-
-            /// <summary>
-            /// Replaces every occurrence of the pair's key in the text with its value.
-            /// </summary>
-            internal string cj(string text, KeyValuePair<string, string> pair)
-            {
-                return text.Replace(pair.Key, pair.Value);
-            }
         }
     }
 
