@@ -19,11 +19,11 @@ namespace Capful.Code
         {
             try
             {
-                using (ServiceController Contro1er = new ServiceController(serviceName))
+                using (ServiceController controller = new ServiceController(serviceName))
                 {
-                    if (Contro1er.Status == ServiceControllerStatus.Running)
+                    if (controller.Status == ServiceControllerStatus.Running)
                     {
-                        Contro1er.Stop();
+                        controller.Stop();
                     }
                 }
                 return true;
@@ -44,11 +44,11 @@ namespace Capful.Code
         {
             try
             {
-                using (ServiceController Contro1er = new ServiceController(serviceName))
+                using (ServiceController controller = new ServiceController(serviceName))
                 {
-                    if (Contro1er.Status != ServiceControllerStatus.Running)
+                    if (controller.Status != ServiceControllerStatus.Running)
                     {
-                        Contro1er.Start();
+                        controller.Start();
                     }
                 }
                 return true;
@@ -86,27 +86,27 @@ namespace Capful.Code
                 using (ServiceController svc = new ServiceController(serviceName))
                 {
                     string ret = string.Empty;
-                    switch ((int)svc.Status)
+                    switch (svc.Status)
                     {
-                        case 1:
+                        case ServiceControllerStatus.Stopped:
                             ret = "已停止";
                             break;
-                        case 2:
+                        case ServiceControllerStatus.StartPending:
                             ret = "正在启动";
                             break;
-                        case 3:
+                        case ServiceControllerStatus.StopPending:
                             ret = "正在停止";
                             break;
-                        case 4:
+                        case ServiceControllerStatus.Running:
                             ret = "运行中";
                             break;
-                        case 5:
+                        case ServiceControllerStatus.ContinuePending:
                             ret = "即将继续";
                             break;
-                        case 6:
+                        case ServiceControllerStatus.PausePending:
                             ret = "准备暂停";
                             break;
-                        case 7:
+                        case ServiceControllerStatus.Paused:
                             ret = "已暂停";
                             break;
                         case 0:
