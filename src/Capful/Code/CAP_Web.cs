@@ -34,7 +34,7 @@ namespace Capful.Code
 
 
         [System.Runtime.InteropServices.DllImport("wininet.dll")]
-        extern static bool InternetGetConnectedState(out int p0, int p1);
+        extern static bool InternetGetConnectedState(out int flags, int reserved);
         /// <summary>
         /// 检查网络是否已连接
         /// </summary>
