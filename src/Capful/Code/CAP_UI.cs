@@ -92,13 +92,13 @@ namespace Capful.Code
             }
             border.Visibility = Visibility.Visible;
             textBlock.Text = tip;
-            DoubleAnimation opcity = new DoubleAnimation();
-            opcity.From = (double)(time * 2);
-            opcity.To = (double)0;
-            opcity.Duration = new Duration(new TimeSpan(0, 0, time));
-            opcity.AutoReverse = false;
-            opcity.Completed += ani_complete;
-            border.BeginAnimation(dp, opcity);
+            DoubleAnimation opacity = new DoubleAnimation();
+            opacity.From = time * 2;
+            opacity.To = 0;
+            opacity.Duration = new Duration(new TimeSpan(0, 0, time));
+            opacity.AutoReverse = false;
+            opacity.Completed += ani_complete;
+            border.BeginAnimation(dp, opacity);
 
             Tip_Border = border;
             Tip_Text = tip;
